@@ -123,7 +123,8 @@ public class BaconMonoBehaviour : Bacon {
 		screen_base.SetPosition((int)Bacon.center.x, (int)Bacon.center.y, -51);
 		screen_base.color = base_color;
 		if (time > 0) {
-			LazyAction.Create(time).func = new CallableAction(() => DestroyScreenText());
+			var text = screen_text;
+			LazyAction.Create(time).func = new CallableAction(() => { if (screen_text == text) DestroyScreenText(); });
 		}
 	}
 

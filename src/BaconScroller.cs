@@ -30,6 +30,7 @@ public class BaconScroller : BaconPlain {
 	protected BaconTexture plate;
 	protected Vector2 firstPosition;
 	protected Vector3 newPosition = Vector3.zero;
+	protected Vector3 newPositionVelocity = Vector3.zero;
 	protected float stopTime;
 	protected bool isMove;
 
@@ -112,6 +113,7 @@ public class BaconScroller : BaconPlain {
 				pos = (Vector3)positions[0];
 			if (isTouch || isScrollStarted) {
 				isMove = true;
+				newPositionVelocity = Vector3.zero;
 				scrollEnd(touch, pos);
 			}
 			positions.Clear();
@@ -138,10 +140,9 @@ public class BaconScroller : BaconPlain {
 	}
 
 	public virtual void scrollTo(Vector3 position, float time) {
-		float newPositionX = 0f;
 		// The time argument is replaced: smoothing time is always 2.5 times the current dt.
 		time = touchEndStopTime * dt;
-		x = Mathf.SmoothDamp(x, newPosition.x, ref newPositionX, time);
+		x = Mathf.SmoothDamp(x, newPosition.x, ref newPositionVelocity.x, time);
 	}
 
 	private void touchScroller(BaconTouch touch, BaconTexture plate) {

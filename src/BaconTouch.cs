@@ -141,6 +141,8 @@ public class BaconTouch
             // Canceled is the resting phase when the button is neither pressed, released nor held.
             touches_[0].phase_ = UnityEngine.TouchPhase.Canceled;
             touches_[0].position_ = UnityEngine.Input.mousePosition;
+            touches_[1].phase_ = UnityEngine.TouchPhase.Canceled;
+            touches_[1].position_ = UnityEngine.Vector3.zero;
 
             if (UnityEngine.Input.GetMouseButtonDown(0))
             {

@@ -8,9 +8,8 @@ using System;
 [System.Serializable]
 public class BaconVerticalScroller : BaconScroller {
 	public override void scrollTo(Vector3 position, float time) {
-		var newPositionY = 0f;
 		time = touchEndStopTime * BaconMonoBehaviour.dt;
-		y = Mathf.SmoothDamp(y, newPosition.y, ref newPositionY, time);
+		y = Mathf.SmoothDamp(y, newPosition.y, ref newPositionVelocity.y, time);
 	}
 	
 	public override void scroll(BaconTouch touch) {

@@ -64,7 +64,8 @@ public class ResourceTests : BaconTest {
 		Assert.False(text);
 		Assert.False(tint);
 
-		host.set_screen_text("Replaced", 0);
+		host.set_screen_text("Replaced", 0.1f);
+		Engine.Step(0.05f);
 		host.set_screen_text("Hold", 0);
 		Assert.Null(GameObject.Find("Replaced"));
 		Engine.Step(0.05f);

@@ -34,6 +34,9 @@ public class TouchTests : BaconTest {
 		Input.SetTouches(new Touch { phase = TouchPhase.Ended }, new Touch { phase = TouchPhase.Ended });
 		BaconTouch.InputDevice();
 		Assert.False(BaconTouch.touches[0].isStarted);
+		Input.SetTouches();
+		BaconTouch.InputDevice();
+		Assert.True(BaconTouch.touches[1].isCanceled);
 	}
 
 	[Fact]
@@ -89,6 +92,8 @@ public class TouchTests : BaconTest {
 		Frame(320, 1100, true);
 		Assert.Equal(-932, scroller.y);
 		Frame(320, 1100, false);
+		for (int i = 0; i < 5; i++) Frame(320, 1100, false);
+		Assert.True(scroller.y > -875);
 		for (int i = 0; i < 120; i++) Frame(320, 1100, false);
 		Assert.Equal(-864, scroller.y, 1);
 	}
@@ -107,6 +112,8 @@ public class TouchTests : BaconTest {
 		Frame(100, 600, true);
 		Assert.Equal(-500, scroller.x);
 		Frame(100, 600, false);
+		for (int i = 0; i < 5; i++) Frame(100, 600, false);
+		Assert.True(scroller.x < -1200);
 		for (int i = 0; i < 120; i++) Frame(100, 600, false);
 		Assert.Equal(-1360, scroller.x, 1);
 	}
