@@ -195,8 +195,9 @@ public class BaconPlain : BaconMonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Sends began, moved and ended touches to the BaconPlain hit on the mask layers. foo then
-	/// releases any earlier touched object that is no longer under the finger.
+	/// Sends began, moved and ended touches to the BaconPlain hit on the mask layers.
+	/// release_touched_bacon then releases any earlier touched object that is no longer under the
+	/// finger.
 	/// </summary>
 	public static void update_touch_event(BaconTouch touch){
 		// Bacon.baconCamera が見つからないとき
@@ -212,11 +213,11 @@ public class BaconPlain : BaconMonoBehaviour {
 				if (bacon && bacon.touchEvent != null){
 					bacon.touchEvent (touch, bacon);
 				}
-				foo(touch, bacon);
+				release_touched_bacon(touch, bacon);
 				// This also records a hit without a BaconPlain, which sets touched_bacon to null.
 				touched_bacon = bacon;
 			} else {
-				foo(touch, null);
+				release_touched_bacon(touch, null);
 			}
 		}
 	}
@@ -225,7 +226,7 @@ public class BaconPlain : BaconMonoBehaviour {
 	/// Fires releaseEvent once on the previously touched object when the current hit differs from
 	/// it, including when nothing is hit.
 	/// </summary>
-	public static void foo(BaconTouch touch, BaconPlain bacon){
+	public static void release_touched_bacon(BaconTouch touch, BaconPlain bacon){
 		if (touched_bacon && bacon != touched_bacon) {
 			if (touched_bacon.releaseEvent != null){
 				touched_bacon.releaseEvent(touch, touched_bacon);

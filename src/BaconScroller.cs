@@ -41,7 +41,7 @@ public class BaconScroller : BaconPlain {
 
 	protected Vector3 start_root_position;
 	protected bool isFirstMove;
-	protected int scollerMask;
+	protected int scrollerMask;
 	protected bool isTouch;
 
 	public static BaconScroller Create(BaconScrollType type) {
@@ -133,10 +133,10 @@ public class BaconScroller : BaconPlain {
 
 		// Hit tests cover every layer except BaconIgnore, Ignore Raycast and the plate's own
 		// layer, so touches pass through to items on the content.
-		scollerMask = 1 << LayerMask.NameToLayer("BaconIgnore");
-		scollerMask += 1 << LayerMask.NameToLayer("Ignore Raycast");
-		scollerMask += 1 << LayerMask.NameToLayer("BaconScroller");
-		scollerMask = ~scollerMask;
+		scrollerMask = 1 << LayerMask.NameToLayer("BaconIgnore");
+		scrollerMask += 1 << LayerMask.NameToLayer("Ignore Raycast");
+		scrollerMask += 1 << LayerMask.NameToLayer("BaconScroller");
+		scrollerMask = ~scrollerMask;
 	}
 
 	public virtual void scrollTo(Vector3 position, float time) {
@@ -162,7 +162,7 @@ public class BaconScroller : BaconPlain {
 			}
 		}
 
-		GameObject obj = touch.hitObject(GameObject.Find("BaconCamera").camera, scollerMask);
+		GameObject obj = touch.hitObject(GameObject.Find("BaconCamera").camera, scrollerMask);
 		if (obj) {
 			BaconPlain bacon = obj.GetComponent(typeof(BaconPlain)) as BaconPlain;
 			if (bacon.touchEvent != null)
