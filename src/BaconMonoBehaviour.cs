@@ -118,7 +118,7 @@ public class BaconMonoBehaviour : Bacon {
 		screen_text.textMesh.characterSize = 0.15f;
 		screen_text.fontSize = 40;
 		screen_text.anchor = TextAnchor.MiddleCenter;
-		screen_base = BaconTexture.Create((string)null);
+		screen_base = BaconTexture.Create(null);
 		screen_base.SetSize((int)Bacon.screen.width, (int)Bacon.screen.height);
 		screen_base.SetPosition((int)Bacon.center.x, (int)Bacon.center.y, -51);
 		screen_base.color = base_color;
@@ -152,7 +152,7 @@ public class BaconMonoBehaviour : Bacon {
 	/// </summary>
 	public void create_fader(float time) {
 		if (!fader) {
-			fader = BaconTexture.Create((string)null);
+			fader = BaconTexture.Create(null);
 			fader.SetPosition((int)Bacon.center.x, (int)Bacon.center.y, -51);
 			fader.SetSize((int)(Bacon.screen.width / (1.0 - Bacon.marginWidth * 2)), (int)Bacon.screen.height);
 		}

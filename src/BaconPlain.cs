@@ -2,7 +2,6 @@ using UnityEngine;
 using Boo.Lang;
 using Boo.Lang.Runtime;
 using System;
-using System.Text;
 
 public delegate void TouchEvent(BaconTouch touch, BaconPlain bacon);
 
@@ -30,8 +29,8 @@ public class BaconPlain : BaconMonoBehaviour {
 
 	public BaconPlain(){
 		params_ = new Hash();
-		touch_event = null as TouchEvent;
-		release_event = null as TouchEvent;
+		touch_event = null;
+		release_event = null;
 	}
 	
 	public static int baconLayer {
@@ -86,9 +85,8 @@ public class BaconPlain : BaconMonoBehaviour {
 		get { return x_; }
 		set {
 			x_ = value;
-			var val = value * Bacon.Pixel2Scale;
 			var pos = this.transform.localPosition;
-			pos.x = val;
+			pos.x = value * Bacon.Pixel2Scale;
 			this.transform.localPosition = pos;
 		}
 	}
@@ -100,9 +98,8 @@ public class BaconPlain : BaconMonoBehaviour {
 		get { return y_; }
 		set {
 			y_ = value;
-			var val = value * -Bacon.Pixel2Scale;
 			var pos = this.transform.localPosition;
-			pos.y = val;
+			pos.y = value * -Bacon.Pixel2Scale;
 			this.transform.localPosition = pos;
 		}
 	}
@@ -113,9 +110,8 @@ public class BaconPlain : BaconMonoBehaviour {
 	public virtual float z {
 		get { return this.transform.localPosition.z; }
 		set {
-			var val = value;
 			var pos = this.transform.localPosition;
-			pos.z = val;
+			pos.z = value;
 			this.transform.localPosition = pos;
 		}
 	}
@@ -158,8 +154,7 @@ public class BaconPlain : BaconMonoBehaviour {
 	/// </summary>
 	public static BaconPlain root(){
 		if (root_ == null) {
-			var root_name = string.Concat ("BaconRoot");
-			root_ = BaconPlain.Create (null, root_name);
+			root_ = BaconPlain.Create (null, "BaconRoot");
 			root_.tag = null;
 			root_.gameObject.layer = LayerMask.NameToLayer("BaconIgnore");
 			// root_ must be assigned before this call, because ResetRoot calls root() again and
@@ -208,7 +203,7 @@ public class BaconPlain : BaconMonoBehaviour {
 			if (obj) {
 				BaconPlain bacon = obj.GetComponent(typeof(BaconPlain)) as BaconPlain;
 				if (!bacon) {
-					print (new StringBuilder ().Append ("obj.name => ").Append (obj.name).ToString ());
+					print ("obj.name => " + obj.name);
 				}
 				if (bacon && bacon.touchEvent != null){
 					bacon.touchEvent (touch, bacon);

@@ -123,7 +123,7 @@ public class BaconScroller : BaconPlain {
 	}
 
 	public void Init() {
-		plate = BaconTexture.Create(this, (string)null);
+		plate = BaconTexture.Create(this, null);
 		plate.name = "BaconScrollerPlate";
 		plate.touchEvent = (touch, bacon) => touchScroller(touch, (BaconTexture)bacon);
 

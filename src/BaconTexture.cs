@@ -85,9 +85,8 @@ public class BaconTexture : BaconPlain
             width_ = value;
             // Pixels become local scale. For example, 64 px times a Pixel2Scale of 0.01 gives a
             // scale of 0.64; z scale is left untouched.
-            var x = width_ * Bacon.Pixel2Scale;
             var scale = transform.localScale;
-            scale.x = x;
+            scale.x = width_ * Bacon.Pixel2Scale;
             transform.localScale = scale;
         }
     }
@@ -98,9 +97,8 @@ public class BaconTexture : BaconPlain
         }
         set {
             height_ = value;
-            var y = height_ * Bacon.Pixel2Scale;
             var scale = transform.localScale;
-            scale.y = y;
+            scale.y = height_ * Bacon.Pixel2Scale;
             transform.localScale = scale;
         }
     }
@@ -113,9 +111,8 @@ public class BaconTexture : BaconPlain
             texture_offset_x = value;
             // The offset is kept in pixels and converted to a UV fraction. For example, 32 px on a
             // 256 px texture gives 0.125. Setting this before a texture is assigned fails.
-            var x = value / texture.width;
             var offset = material.mainTextureOffset;
-            offset.x = x;
+            offset.x = value / texture.width;
             material.mainTextureOffset = offset;
         }
     }
@@ -126,9 +123,8 @@ public class BaconTexture : BaconPlain
         }
         set{
             texture_offset_y = value;
-            var y = value / texture.height;
             var offset = material.mainTextureOffset;
-            offset.y = y; 
+            offset.y = value / texture.height;
             material.mainTextureOffset = offset;
         }
     }
@@ -141,9 +137,8 @@ public class BaconTexture : BaconPlain
             texture_size_x = value;
             // 1.0f forces float division. Without it an int value over an int width would
             // truncate, so 128/256 would give 0 instead of 0.5.
-            var x = 1.0f * value / texture.width;
             var scale = material.mainTextureScale;
-            scale.x = x;
+            scale.x = 1.0f * value / texture.width;
             material.mainTextureScale = scale;
         }
     }
@@ -154,9 +149,8 @@ public class BaconTexture : BaconPlain
         }
         set {
             texture_size_y = value;
-            var y = 1.0f * value / texture.height;
             var scale = material.mainTextureScale;
-            scale.y = y;
+            scale.y = 1.0f * value / texture.height;
             material.mainTextureScale = scale;
         }
     }
