@@ -83,8 +83,8 @@ public class BaconTexture : BaconPlain
         }
         set {
             width_ = value;
-            // Pixels become local scale. For example, 64 px times a Pixel2Scale of 0.01 gives a
-            // scale of 0.64; z scale is left untouched.
+            // Pixels become local scale. For example, 64 px times a Pixel2Scale of 0.0125 gives a
+            // scale of 0.8; z scale is left untouched.
             var scale = transform.localScale;
             scale.x = width_ * Bacon.Pixel2Scale;
             transform.localScale = scale;
